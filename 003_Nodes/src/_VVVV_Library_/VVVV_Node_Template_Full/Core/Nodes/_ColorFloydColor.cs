@@ -1,0 +1,83 @@
+#region usings
+using System.ComponentModel.Composition;
+
+using VVVV.PluginInterfaces.V1;
+using VVVV.PluginInterfaces.V2;
+using VVVV.Utils.VColor;
+using VVVV.Utils.VMath;
+using VVVV.Core.Logging;
+#endregion usings
+using System.Drawing;
+ 
+
+namespace VVVV.Nodes
+{
+	#region PluginInfo
+	[PluginInfo(Name = "FloydColor", 
+	            Category = "Color", 
+	            Help = "Basic template with one color in/out", 
+	            Tags = "")]
+	#endregion PluginInfo
+	public class ColorFloydColorNode: IPluginEvaluate
+	{
+		#region fields & pins
+		[Input("Input")]
+		ISpread<RGBAColor> FInput;
+
+		[Input("Width", DefaultValue = 64)]
+		IDiffSpread<int> FWidthIn;
+		
+		[Input("Height", DefaultValue = 64)]
+		IDiffSpread<int> FHeightIn;
+
+		[Output("Output")]
+		ISpread<RGBAColor> FOutput;
+
+		[Import()]
+		private ILogger FLogger;
+		#endregion fields & pins
+		public int[,] DitheringArray;
+		public void Evaluate(int SpreadMax)
+		{
+			FOutput.SliceCount = SpreadMax;
+			int Height = FHeightIn[0];
+			int Width = FWidthIn[0];
+			DitheringArray = new int[Height, Width];
+			int x = 0;
+			int y = 0;
+			System.Drawing.Image ImageFromDithering = new Bitmap(width: Width,height: Height);
+
+			for (y = 1; y < (Height - 1); y++)
+			{
+				for (x = 1; x < (Width - 1); x++)
+				{
+					DitheringBerechnen(y, x);
+				}
+			}
+		}
+		public int GrauBerechnen(int rot, int gruen, int blau)
+		{
+			return (rot + gruen + blau) / 3;
+			
+		}
+		public void DitheringBerechnen(int Zeile, int Spalte)
+		{
+			int err = 0;
+
+			if (DitheringArray[Zeile, Spalte] < 128)
+			{
+				err = DitheringArray[Zeile, Spalte] / 16;
+				DitheringArray[Zeile , Spalte ] = 0;
+			}
+			else
+			{
+				err = (DitheringArray[Zeile, Spalte] - 255) / 16;
+				DitheringArray[Zeile , Spalte ] = 1;
+			}
+			DitheringArray[Zeile + 1, Spalte - 1] = DitheringArray[Zeile + 1, Spalte - 1] + (err * 3);
+			DitheringArray[Zeile + 1, Spalte] = DitheringArray[Zeile + 1, Spalte] + (err * 5);
+			DitheringArray[Zeile + 1, Spalte + 1] = DitheringArray[Zeile + 1, Spalte + 1] + err;
+			DitheringArray[ Zeile, Spalte + 1] = DitheringArray[ Zeile, Spalte + 1] + (err * 7);
+		}
+	}
+}

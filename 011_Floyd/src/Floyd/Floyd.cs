@@ -1,0 +1,151 @@
+#region usings
+using System;
+using System.ComponentModel.Composition;
+using System.Diagnostics;
+
+using VVVV.PluginInterfaces.V1;
+using VVVV.PluginInterfaces.V2;
+using VVVV.Core.Logging;
+using VVVV.Utils.VColor;
+using VVVV.Utils.VMath;
+using System.Drawing;
+
+using VVVV.Utils.Image;
+#endregion usings
+
+namespace VVVV.Nodes
+{
+	#region PluginInfo
+	[PluginInfo(Name = "FloydColor", Category = "Color", Help = "Basic template with one color in/out", Tags = "")]
+	#endregion PluginInfo
+	public class ColorFloydColorNode : IPluginEvaluate
+	{
+		#region fields & pins
+		[Input("Input")]
+		ISpread<RGBAColor> FColorIn;
+
+		[Input("Width", DefaultValue = 64)]
+		IDiffSpread<int> FWidthIn;
+
+        [Input("Height", DefaultValue = 64)]
+        IDiffSpread<int> FHeightIn;
+
+        [Output("Output")]
+		ISpread<RGBAColor> FOutput;
+
+		[Import()]
+		ILogger FLogger;
+
+        public int[,] DitheringArray;	
+		#endregion fields & pins
+
+        //called when data for any output pin is requested
+        public void Evaluate(int SpreadMax)
+        {
+            this.FOutput.SliceCount = SpreadMax;
+
+            int height = this.FHeightIn[0];
+            int width = this.FWidthIn[0];
+
+            //Array anlegen
+            DitheringArray = new int[height, width];
+
+            int i, j;
+            int grau , pixel;
+
+            //Palettendithering : SW
+            Bitmap bmp = new Bitmap(width,height);
+            int rot = 0; 
+            int gruen= 0; 
+            int blau = 0; 
+
+            for (i = 0; i < width; i++)
+            {
+                for (j = 0; j < height; j++)
+                {
+                    int index = j * width + i;
+                    RGBAColor myColor = FColorIn[index] ;
+
+                    FLogger.Log(LogType.Debug, "rot: " + myColor.R.ToString() +" - "+ myColor.Color.R.ToString());
+
+                    //graurechner aufrufen
+                    grau = GrauBerechnen(rot, gruen, blau);
+                    DitheringArray[j,i] = grau;
+              
+                }//for hohe
+            }//for length
+
+
+            for (i = 1; i < height - 1; i++)
+            {
+                for (j = 1; j < width - 1; j++)
+                {
+                        //dithern aufrufen
+                        DitheringBerechnen(i, j);
+                }
+            }
+
+            //am ende: dithern -> s/w
+            for (i = 0; i < width; i++)
+            {
+                for (j = 0; j < height; j++)
+                {
+                    pixel = DitheringArray[j, i];
+
+                    if (pixel == 0)
+                    {
+                        pixel = 0;
+                    }//ifpix
+                    else
+                    {
+                        pixel = 255;
+                    }//else
+                }
+            }
+
+        }//evaluate
+        
+        #region Grauberechnung
+        //Graubilderstellung
+        public int GrauBerechnen (int rot, int gruen, int blau)
+        {
+            int mittelwert = 0;
+
+            mittelwert = (rot + gruen + blau) / 3;
+            return mittelwert;
+
+        }//graubindconvert
+        #endregion Grauberechnung
+
+        //Dithern für Palette berechnen
+        public void DitheringBerechnen(int Zeile, int Spalte)
+        {
+            int rundwert = 0;
+
+            if (DitheringArray[Zeile,Spalte] < 128)
+            {                
+                rundwert = DitheringArray[Zeile, Spalte] / 16;
+                DitheringArray[Zeile, Spalte] = 0;
+
+            }
+            else
+            {
+                rundwert = (DitheringArray[Zeile, Spalte] - 255) / 16;
+                DitheringArray[Zeile, Spalte] = 1;
+            }
+
+            //                       1  2 3
+            //einen in jede Richtung 4  5 6
+            //                       7  8 9
+        
+            DitheringArray[Zeile + 1, Spalte - 1] += rundwert * 3;
+                
+            DitheringArray[Zeile + 1, Spalte] += rundwert * 5;
+               
+            DitheringArray[Zeile + 1, Spalte + 1] += rundwert;
+                
+            DitheringArray[Zeile, Spalte + 1] += rundwert * 7;
+
+        }//dither
+    }
+}
