@@ -1,0 +1,34 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using VVVV.Hosting;
+using Xunit;
+
+public class NodeTests
+{
+	// Runs the node of one plug-in folder on a picture, as vvvv.exe does; the result reads '#' for black, '.' for white.
+	static string[] Run(string plugin, params Color[][] rows)
+	{
+		using (Bitmap picture = new Bitmap(rows[0].Length, rows.Length))
+		{
+			for (int y = 0; y < rows.Length; y++)
+				for (int x = 0; x < rows[y].Length; x++)
+					picture.SetPixel(x, y, rows[y][x]);
+			using (Bitmap result = Host.Evaluate(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, plugin + ".dll"), picture))
+				return Enumerable.Range(0, result.Height).Select(y => new string(Enumerable.Range(0, result.Width).Select(x =>
+					result.GetPixel(x, y).ToArgb() == Color.Black.ToArgb() ? '#' : result.GetPixel(x, y).ToArgb() == Color.White.ToArgb() ? '.' : '?').ToArray())).ToArray();
+		}
+	}
+
+	// Grey 100 everywhere. The inner pixels are dithered in row order: (1, 1) is below 128, goes black and hands on its error;
+	// (1, 2) reaches 142, from 128, and goes white; (2, 1) at 109 and (2, 2) at 113 go black. The border keeps its grey: white.
+	[Theory]
+	[InlineData("008_floydNdll")]
+	public void FloydColorDithersWithErrorDiffusion(string plugin)
+	{
+		Color grey = Color.FromArgb(100, 100, 100);
+		Color[] row = { grey, grey, grey, grey };
+		Assert.Equal(new[] { "....", ".#..", ".##.", "...." }, Run(plugin, row, row, row, row));
+	}
+}
