@@ -21,6 +21,24 @@ public class NodeTests
 		}
 	}
 
+	// Three by two, so that a swap of row and column shows: black, white and dark red over light yellow, blue and a light grey.
+	// The grey (0.299 R + 0.587 G + 0.114 B, from 0 to 1) rounds to black below one half and to white from it.
+	[Theory]
+	[InlineData("001_ColorFloydColorsimple")]
+	[InlineData("002_part")]
+	[InlineData("004_ColorFloyd1")]
+	[InlineData("005_FloydColorsimple")]
+	[InlineData("006_Color")]
+	[InlineData("007_ColorColor")]
+	[InlineData("009_VVVVNodesColorFloydColorsimple")]
+	[InlineData("010_part")]
+	public void FloydColorsimpleTurnsEachPixelBlackOrWhite(string plugin)
+	{
+		Color[] top = { Color.Black, Color.White, Color.FromArgb(200, 0, 0) };
+		Color[] bottom = { Color.FromArgb(255, 255, 0), Color.Blue, Color.FromArgb(140, 140, 140) };
+		Assert.Equal(new[] { "#.#", ".#." }, Run(plugin, top, bottom));
+	}
+
 	// Grey 100 everywhere. The inner pixels are dithered in row order: (1, 1) is below 128, goes black and hands on its error;
 	// (1, 2) reaches 142, from 128, and goes white; (2, 1) at 109 and (2, 2) at 113 go black. The border keeps its grey: white.
 	[Theory]

@@ -66,7 +66,8 @@ namespace VVVV.Nodes
 							rot = PixelFarbe.R;
 							gruen = PixelFarbe.G;
 							blau = PixelFarbe.B;
-							GrauBerechnen(rot,gruen,blau);
+							DitheringArray[y, x] = GrauBerechnen(rot,gruen,blau);
+							FColorOut[y * maxwidth + x] = new RGBAColor(DitheringArray[y, x], DitheringArray[y, x], DitheringArray[y, x], 1);
 						}
 					}
 		}

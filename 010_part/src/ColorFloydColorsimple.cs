@@ -43,6 +43,8 @@ namespace VVVV.Nodes
 					gruen = pixelinorm.G;
 					blau = pixelinorm.B;
 					grau = GrauBerechnen(rot, gruen, blau);
+					DitheringArray[reihenid, spaltenid] = grau;
+					FColorOut[reihenid * width + spaltenid] = new RGBAColor(DitheringArray[reihenid, spaltenid], DitheringArray[reihenid, spaltenid], DitheringArray[reihenid, spaltenid], 1);
 				}
 			}
 		}

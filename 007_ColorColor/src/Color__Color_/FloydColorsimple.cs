@@ -68,6 +68,7 @@ namespace VVVV.Nodes
 					_Blau = c.B;
 					
 					DitheringArray[_RowCounter,_LevelCounter] = Math.Round(Grey[_RowCounter * _width + _LevelCounter]);
+					FColorOut[_RowCounter * _width + _LevelCounter] = new RGBAColor(DitheringArray[_RowCounter,_LevelCounter], DitheringArray[_RowCounter,_LevelCounter], DitheringArray[_RowCounter,_LevelCounter], 1);
 				}
 			}
 		}

@@ -60,6 +60,7 @@ namespace VVVV.Nodes
                 for(y = 0; y < AnzahlZeilen; y++)
                 {
                     DitheringArray[y, x] = Math.Round(Grey[y, x]);
+                    FColorOut[x + y * AnzahlSpalten] = new RGBAColor(DitheringArray[y, x], DitheringArray[y, x], DitheringArray[y, x], 1);
                     GreyR = Grey[y, x] - Math.Round(Grey[y, x]);
                     if (y + 1 < AnzahlZeilen)
                     {

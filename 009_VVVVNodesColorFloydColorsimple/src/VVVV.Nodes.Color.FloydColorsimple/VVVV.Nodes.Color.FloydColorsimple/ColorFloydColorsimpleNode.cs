@@ -63,6 +63,7 @@ namespace VVVV.Nodes
 					double Y=Math.Round(GrauBerechnen(r, g,b));
 						
 					DitheringArray[j,i]=Y;
+					FColorOut[j*iColumn+i] = new RGBAColor(DitheringArray[j,i], DitheringArray[j,i], DitheringArray[j,i], 1);
 					
 				}
 			}

@@ -70,6 +70,7 @@ namespace VVVV.Nodes
                 for (int height = 0; height < Height; height++)
                 {           
                      DitheringArray[height, width] = Math.Round(Grey[height, width]); //Hier wird gerundet 
+                     FColorOut[(height * Width) + width] = new RGBAColor(DitheringArray[height, width], DitheringArray[height, width], DitheringArray[height, width], 1);
                      double restrot = Grey[height, width] - Math.Round(Grey[height, width]);
                      Grey[height, (width + 1) % Width] += 0 * restrot; // hier wird der Restfehler verteilt an den rechten Nachbarn
                 }

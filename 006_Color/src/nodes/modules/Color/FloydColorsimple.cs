@@ -84,6 +84,8 @@ namespace VVVV.Nodes
 					rot = value.R;
 					gruen = value.G;
 					blau = value.B;
+					DitheringArray[row, col] = GrauBerechnen(rot, gruen, blau);
+					FColorOut[row * k + col] = new RGBAColor(DitheringArray[row, col], DitheringArray[row, col], DitheringArray[row, col], 1);
 
 				}
 			}

@@ -79,6 +79,7 @@ namespace VVVV.Nodes
                     b = grey_image_dith.B;
 
                     DitheringArray[k, j] = Math.Round(Grey[(k * w + j)], MidpointRounding.ToEven);
+                    FColorOut[k * w + j] = new RGBAColor(DitheringArray[k, j], DitheringArray[k, j], DitheringArray[k, j], 1);
                 }
             }
         }
