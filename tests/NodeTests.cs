@@ -42,7 +42,9 @@ public class NodeTests
 	// Grey 100 everywhere. The inner pixels are dithered in row order: (1, 1) is below 128, goes black and hands on its error;
 	// (1, 2) reaches 142, from 128, and goes white; (2, 1) at 109 and (2, 2) at 113 go black. The border keeps its grey: white.
 	[Theory]
+	[InlineData("003_Nodes")]
 	[InlineData("008_floydNdll")]
+	[InlineData("011_Floyd")]
 	public void FloydColorDithersWithErrorDiffusion(string plugin)
 	{
 		Color grey = Color.FromArgb(100, 100, 100);

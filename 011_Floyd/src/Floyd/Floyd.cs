@@ -65,6 +65,9 @@ namespace VVVV.Nodes
                 {
                     int index = j * width + i;
                     RGBAColor myColor = FColorIn[index] ;
+                    rot = myColor.Color.R;
+                    gruen = myColor.Color.G;
+                    blau = myColor.Color.B;
 
                     FLogger.Log(LogType.Debug, "rot: " + myColor.R.ToString() +" - "+ myColor.Color.R.ToString());
 
@@ -100,6 +103,7 @@ namespace VVVV.Nodes
                     {
                         pixel = 255;
                     }//else
+                    FOutput[j * width + i] = (RGBAColor)Color.FromArgb(pixel, pixel, pixel);
                 }
             }
 

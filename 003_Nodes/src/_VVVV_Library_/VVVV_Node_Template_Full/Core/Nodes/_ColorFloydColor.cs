@@ -47,11 +47,29 @@ namespace VVVV.Nodes
 			int y = 0;
 			System.Drawing.Image ImageFromDithering = new Bitmap(width: Width,height: Height);
 
+			for (y = 0; y < Height; y++)
+			{
+				for (x = 0; x < Width; x++)
+				{
+					Color Farbe = FInput[y * Width + x].Color;
+					DitheringArray[y, x] = GrauBerechnen(Farbe.R, Farbe.G, Farbe.B);
+				}
+			}
+
 			for (y = 1; y < (Height - 1); y++)
 			{
 				for (x = 1; x < (Width - 1); x++)
 				{
 					DitheringBerechnen(y, x);
+				}
+			}
+
+			for (y = 0; y < Height; y++)
+			{
+				for (x = 0; x < Width; x++)
+				{
+					int Grau = DitheringArray[y, x] == 0 ? 0 : 255;
+					FOutput[y * Width + x] = (RGBAColor)Color.FromArgb(Grau, Grau, Grau);
 				}
 			}
 		}
