@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using VVVV.Hosting;
 using Xunit;
 
@@ -16,8 +15,16 @@ public class NodeTests
 				for (int x = 0; x < rows[y].Length; x++)
 					picture.SetPixel(x, y, rows[y][x]);
 			using (Bitmap result = Host.Evaluate(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, plugin + ".dll"), picture))
-				return Enumerable.Range(0, result.Height).Select(y => new string(Enumerable.Range(0, result.Width).Select(x =>
-					result.GetPixel(x, y).ToArgb() == Color.Black.ToArgb() ? '#' : result.GetPixel(x, y).ToArgb() == Color.White.ToArgb() ? '.' : '?').ToArray())).ToArray();
+			{
+				string[] seen = new string[result.Height];
+				for (int y = 0; y < result.Height; y++)
+					for (int x = 0; x < result.Width; x++)
+					{
+						int argb = result.GetPixel(x, y).ToArgb();
+						seen[y] += argb == Color.Black.ToArgb() ? '#' : argb == Color.White.ToArgb() ? '.' : '?';
+					}
+				return seen;
+			}
 		}
 	}
 
