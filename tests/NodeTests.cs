@@ -46,8 +46,8 @@ public class NodeTests
 		Assert.Equal(new[] { "#.#", ".#." }, Run(plugin, top, bottom));
 	}
 
-	// Grey 100 everywhere. The inner pixels are dithered in row order: (1, 1) is below 128, goes black and hands on its error;
-	// (1, 2) reaches 142, from 128, and goes white; (2, 1) at 109 and (2, 2) at 113 go black. The border keeps its grey: white.
+	// Grey 100 everywhere, dark but not black, and every pixel dithered in row order, the border too: (0, 0) is below 128, goes black
+	// and hands on its error; (0, 1) reaches 142 and goes white. Error that would leave the picture is dropped.
 	[Theory]
 	[InlineData("003_Nodes")]
 	[InlineData("008_floydNdll")]
@@ -56,6 +56,6 @@ public class NodeTests
 	{
 		Color grey = Color.FromArgb(100, 100, 100);
 		Color[] row = { grey, grey, grey, grey };
-		Assert.Equal(new[] { "....", ".#..", ".##.", "...." }, Run(plugin, row, row, row, row));
+		Assert.Equal(new[] { "#.##", "##.#", ".#.#", "#.##" }, Run(plugin, row, row, row, row));
 	}
 }

@@ -79,9 +79,9 @@ namespace VVVV.Nodes
             }//for length
 
 
-            for (i = 1; i < height - 1; i++)
+            for (i = 0; i < height; i++)
             {
-                for (j = 1; j < width - 1; j++)
+                for (j = 0; j < width; j++)
                 {
                         //dithern aufrufen
                         DitheringBerechnen(i, j);
@@ -142,13 +142,19 @@ namespace VVVV.Nodes
             //einen in jede Richtung 4  5 6
             //                       7  8 9
         
-            DitheringArray[Zeile + 1, Spalte - 1] += rundwert * 3;
+            bool unten = Zeile + 1 < DitheringArray.GetLength(0);
+            bool rechts = Spalte + 1 < DitheringArray.GetLength(1);
+            if (unten && Spalte > 0)
+                DitheringArray[Zeile + 1, Spalte - 1] += rundwert * 3;
                 
-            DitheringArray[Zeile + 1, Spalte] += rundwert * 5;
+            if (unten)
+                DitheringArray[Zeile + 1, Spalte] += rundwert * 5;
                
-            DitheringArray[Zeile + 1, Spalte + 1] += rundwert;
+            if (unten && rechts)
+                DitheringArray[Zeile + 1, Spalte + 1] += rundwert;
                 
-            DitheringArray[Zeile, Spalte + 1] += rundwert * 7;
+            if (rechts)
+                DitheringArray[Zeile, Spalte + 1] += rundwert * 7;
 
         }//dither
     }

@@ -70,11 +70,11 @@ namespace VVVV.Nodes
 	            }
 	        }
 
-            Spalte = 1;
-	        for(; Spalte < Rows-1; Spalte++)
+            Spalte = 0;
+	        for(; Spalte < Rows; Spalte++)
 	        {
-	            Zeile = 1;	            
-                for (;Zeile<Columns-1; Zeile++)
+	            Zeile = 0;	            
+                for (;Zeile<Columns; Zeile++)
 	            {
 	                DitheringBerechnen(Spalte, Zeile);
 	            }
@@ -126,10 +126,16 @@ namespace VVVV.Nodes
                 DitheringArray[Zeile,Spalte] = 1;
             }
 
-            DitheringArray[Zeile+1,Spalte-1] += Fehler * 3;
-            DitheringArray[Zeile+1,Spalte] += Fehler * 5;
-            DitheringArray[Zeile+1,Spalte+1] += Fehler;
-            DitheringArray[Zeile,Spalte+1] += Fehler * 7;
+            bool Unten = Zeile+1 < DitheringArray.GetLength(0);
+            bool Rechts = Spalte+1 < DitheringArray.GetLength(1);
+            if (Unten && Spalte > 0)
+                DitheringArray[Zeile+1,Spalte-1] += Fehler * 3;
+            if (Unten)
+                DitheringArray[Zeile+1,Spalte] += Fehler * 5;
+            if (Unten && Rechts)
+                DitheringArray[Zeile+1,Spalte+1] += Fehler;
+            if (Rechts)
+                DitheringArray[Zeile,Spalte+1] += Fehler * 7;
         }
 	}
 }

@@ -56,9 +56,9 @@ namespace VVVV.Nodes
 				}
 			}
 
-			for (y = 1; y < (Height - 1); y++)
+			for (y = 0; y < Height; y++)
 			{
-				for (x = 1; x < (Width - 1); x++)
+				for (x = 0; x < Width; x++)
 				{
 					DitheringBerechnen(y, x);
 				}
@@ -92,10 +92,16 @@ namespace VVVV.Nodes
 				err = (DitheringArray[Zeile, Spalte] - 255) / 16;
 				DitheringArray[Zeile , Spalte ] = 1;
 			}
-			DitheringArray[Zeile + 1, Spalte - 1] = DitheringArray[Zeile + 1, Spalte - 1] + (err * 3);
-			DitheringArray[Zeile + 1, Spalte] = DitheringArray[Zeile + 1, Spalte] + (err * 5);
-			DitheringArray[Zeile + 1, Spalte + 1] = DitheringArray[Zeile + 1, Spalte + 1] + err;
-			DitheringArray[ Zeile, Spalte + 1] = DitheringArray[ Zeile, Spalte + 1] + (err * 7);
+			bool Unten = Zeile + 1 < DitheringArray.GetLength(0);
+			bool Rechts = Spalte + 1 < DitheringArray.GetLength(1);
+			if (Unten && Spalte > 0)
+				DitheringArray[Zeile + 1, Spalte - 1] = DitheringArray[Zeile + 1, Spalte - 1] + (err * 3);
+			if (Unten)
+				DitheringArray[Zeile + 1, Spalte] = DitheringArray[Zeile + 1, Spalte] + (err * 5);
+			if (Unten && Rechts)
+				DitheringArray[Zeile + 1, Spalte + 1] = DitheringArray[Zeile + 1, Spalte + 1] + err;
+			if (Rechts)
+				DitheringArray[ Zeile, Spalte + 1] = DitheringArray[ Zeile, Spalte + 1] + (err * 7);
 		}
 	}
 }
