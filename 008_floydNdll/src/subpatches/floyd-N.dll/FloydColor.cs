@@ -52,13 +52,13 @@ namespace VVVV.Nodes
             int Gruen = 0;
             int Blau = 0;
             int graustufe = 0;
-            Zeile = 0;
-            for(; Zeile < Columns; Zeile++)
+            Spalte = 0;
+            for(; Spalte < Columns; Spalte++)
 	        {
-	            Spalte = 0;
-                for (; Spalte < Rows; Spalte++ )
+	            Zeile = 0;
+                for (; Zeile < Rows; Zeile++ )
 	            {
-	                RGBAColor Pixel = FColorIn[(Spalte * Columns) + Zeile];
+	                RGBAColor Pixel = FColorIn[(Zeile * Columns) + Spalte];
 
                     Rot = Pixel.Color.R;
                     Gruen = Pixel.Color.G;
@@ -66,28 +66,28 @@ namespace VVVV.Nodes
 
                     graustufe = GrauBerechnen(Rot, Gruen, Blau);
 
-                    DitheringArray[Spalte, Zeile] = graustufe;
-	            }
-	        }
-
-            Spalte = 0;
-	        for(; Spalte < Rows; Spalte++)
-	        {
-	            Zeile = 0;	            
-                for (;Zeile<Columns; Zeile++)
-	            {
-	                DitheringBerechnen(Spalte, Zeile);
+                    DitheringArray[Zeile, Spalte] = graustufe;
 	            }
 	        }
 
             Zeile = 0;
-	        for(; Zeile < Columns;Zeile++)
+	        for(; Zeile < Rows; Zeile++)
 	        {
-	            Spalte = 0;
-	            for(; Spalte < Rows; Spalte++)
+	            Spalte = 0;	            
+                for (;Spalte<Columns; Spalte++)
 	            {
-	                RGBAColor Pixel = FColorIn[(Spalte * Columns) + Zeile];
-                    AktuellerGrauwert = DitheringArray[Spalte, Zeile];
+	                DitheringBerechnen(Zeile, Spalte);
+	            }
+	        }
+
+            Spalte = 0;
+	        for(; Spalte < Columns;Spalte++)
+	        {
+	            Zeile = 0;
+	            for(; Zeile < Rows; Zeile++)
+	            {
+	                RGBAColor Pixel = FColorIn[(Zeile * Columns) + Spalte];
+                    AktuellerGrauwert = DitheringArray[Zeile, Spalte];
                     if (AktuellerGrauwert == 0)
                     {
                         AktuellerGrauwert = 0;
@@ -97,7 +97,7 @@ namespace VVVV.Nodes
                         AktuellerGrauwert = 255;
                     }
                     Pixel = (RGBAColor)Color.FromArgb(AktuellerGrauwert,AktuellerGrauwert,AktuellerGrauwert);
-                    FColorOut[(Spalte * Columns) + Zeile] = Pixel;
+                    FColorOut[(Zeile * Columns) + Spalte] = Pixel;
 	            }
 	        }
 
