@@ -52,11 +52,9 @@ namespace VVVV.Nodes
             int Gruen = 0;
             int Blau = 0;
             int graustufe = 0;
-            Spalte = 0;
-            for(; Spalte < Columns; Spalte++)
+            for(Spalte = 0; Spalte < Columns; Spalte++)
 	        {
-	            Zeile = 0;
-                for (; Zeile < Rows; Zeile++ )
+                for (Zeile = 0; Zeile < Rows; Zeile++ )
 	            {
 	                RGBAColor Pixel = FColorIn[(Zeile * Columns) + Spalte];
 
@@ -70,21 +68,17 @@ namespace VVVV.Nodes
 	            }
 	        }
 
-            Zeile = 0;
-	        for(; Zeile < Rows; Zeile++)
+	        for(Zeile = 0; Zeile < Rows; Zeile++)
 	        {
-	            Spalte = 0;	            
-                for (;Spalte<Columns; Spalte++)
+                for (Spalte = 0; Spalte<Columns; Spalte++)
 	            {
 	                DitheringBerechnen(Zeile, Spalte);
 	            }
 	        }
 
-            Spalte = 0;
-	        for(; Spalte < Columns;Spalte++)
+	        for(Spalte = 0; Spalte < Columns;Spalte++)
 	        {
-	            Zeile = 0;
-	            for(; Zeile < Rows; Zeile++)
+	            for(Zeile = 0; Zeile < Rows; Zeile++)
 	            {
 	                RGBAColor Pixel = FColorIn[(Zeile * Columns) + Spalte];
                     AktuellerGrauwert = DitheringArray[Zeile, Spalte];
