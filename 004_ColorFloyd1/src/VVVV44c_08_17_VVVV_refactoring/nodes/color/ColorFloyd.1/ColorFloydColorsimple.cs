@@ -51,19 +51,16 @@ namespace VVVV.Nodes
             double r = 0;
             double g = 0;
             double b = 0;
-            double x = 0;
-            double y = 0;
-            double z = 0;
 
             int i = 0;
             while (i < SpreadMax)
             {
-                RGBAColor grey_image = FColorIn[i];
-                x = grey_image.R;
-                y = grey_image.G;
-                z = grey_image.B;
+                RGBAColor input_color = FColorIn[i];
+                r = input_color.R;
+                g = input_color.G;
+                b = input_color.B;
 
-                Grey[i] = GrauBerechnen(x, y, z);
+                Grey[i] = GrauBerechnen(r, g, b);
                 i++;
 
             }
@@ -72,12 +69,6 @@ namespace VVVV.Nodes
             {
                 for (int k = 0; k < h; ++k)
                 {
-                    RGBAColor grey_image_dith = FColorIn[k * w + j];
-
-                    r = grey_image_dith.R;
-                    g = grey_image_dith.G;
-                    b = grey_image_dith.B;
-
                     DitheringArray[k, j] = Math.Round(Grey[(k * w + j)], MidpointRounding.ToEven);
                     FColorOut[k * w + j] = new RGBAColor(DitheringArray[k, j], DitheringArray[k, j], DitheringArray[k, j], 1);
                 }
