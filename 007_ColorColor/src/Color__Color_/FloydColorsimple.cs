@@ -44,12 +44,8 @@ namespace VVVV.Nodes
 
 			DitheringArray = new double[_height,_width]; 
 			Grey = new double[Math.Max(SpreadMax, _height * _width)];
-			int _LevelCounter = 0;
+			int _ColumnCounter = 0;
 			int _RowCounter = 0;
-
-			double _Rot = 0;
-			double _Gruen = 0;
-			double _Blau = 0;
 			
 			for (int i=0; i<SpreadMax; i++)
 			{
@@ -58,17 +54,12 @@ namespace VVVV.Nodes
 				Grey[i] = GrauBerechnen(c.R,c.G,c.B);
 			}
 			
-			for(_LevelCounter = 0; _LevelCounter < _width; _LevelCounter ++)
+			for(_ColumnCounter = 0; _ColumnCounter < _width; _ColumnCounter ++)
 			{
 				for(_RowCounter = 0; _RowCounter < _height; _RowCounter ++)
 				{
-					RGBAColor c = FColorIn[_RowCounter * _width + _LevelCounter];
-					_Rot = c.R;
-					_Gruen = c.G;
-					_Blau = c.B;
-					
-					DitheringArray[_RowCounter,_LevelCounter] = Math.Round(Grey[_RowCounter * _width + _LevelCounter]);
-					FColorOut[_RowCounter * _width + _LevelCounter] = new RGBAColor(DitheringArray[_RowCounter,_LevelCounter], DitheringArray[_RowCounter,_LevelCounter], DitheringArray[_RowCounter,_LevelCounter], 1);
+					DitheringArray[_RowCounter,_ColumnCounter] = Math.Round(Grey[_RowCounter * _width + _ColumnCounter]);
+					FColorOut[_RowCounter * _width + _ColumnCounter] = new RGBAColor(DitheringArray[_RowCounter,_ColumnCounter], DitheringArray[_RowCounter,_ColumnCounter], DitheringArray[_RowCounter,_ColumnCounter], 1);
 				}
 			}
 		}
