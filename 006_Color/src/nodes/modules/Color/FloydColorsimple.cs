@@ -46,9 +46,9 @@ namespace VVVV.Nodes
 			FColorOut.SliceCount = SpreadMax;
 			
 			//Variables
-			int i = FHeightIn[0];
-			int k = FWidthIn[0];
-			DitheringArray = new double[i, k];
+			int height = FHeightIn[0];
+			int width = FWidthIn[0];
+			DitheringArray = new double[height, width];
 
 			int col = 0;
 			int row = 0;
@@ -56,7 +56,6 @@ namespace VVVV.Nodes
 			double rot = 0;
 			double gruen = 0;
 			double blau = 0;
-			double steigung = 0;
 
 			int index = 0;
 
@@ -68,24 +67,20 @@ namespace VVVV.Nodes
 				//Multiply each color to the corresponding color weight (Human Eye principle)
 				
 				RGBAColor ARGB = FColorIn[index];
-				double aa = ARGB.R;
-				double b = ARGB.G;
-				double c = ARGB.B;
-
-				Grey[index] = GrauBerechnen(aa, b, c);
+				Grey[index] = GrauBerechnen(ARGB.R, ARGB.G, ARGB.B);
 			}
 
-			for (col = 0; col < k; col++)
+			for (col = 0; col < width; col++)
 			{
-				for (row = 0; row < i; row++)
+				for (row = 0; row < height; row++)
 				{
-					RGBAColor value = FColorIn[row * k + col];
+					RGBAColor value = FColorIn[row * width + col];
 
 					rot = value.R;
 					gruen = value.G;
 					blau = value.B;
 					DitheringArray[row, col] = GrauBerechnen(rot, gruen, blau);
-					FColorOut[row * k + col] = new RGBAColor(DitheringArray[row, col], DitheringArray[row, col], DitheringArray[row, col], 1);
+					FColorOut[row * width + col] = new RGBAColor(DitheringArray[row, col], DitheringArray[row, col], DitheringArray[row, col], 1);
 
 				}
 			}
