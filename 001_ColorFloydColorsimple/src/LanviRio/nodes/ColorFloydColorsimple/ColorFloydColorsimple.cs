@@ -55,9 +55,9 @@ namespace VVVV.Nodes
                     //Grauwerte der Input-Farben berechnen
                     RGBAColor inputColor = FColorIn[(height * Width) + width];
 
-                    double inputRot = (double)inputColor.R;
-                    double inputGruen = (double)inputColor.G;
-                    double inputBlau = (double)inputColor.B;
+                    double inputRot = inputColor.R;
+                    double inputGruen = inputColor.G;
+                    double inputBlau = inputColor.B;
                     Grey[height, width] = GrauBerechnen(inputRot, inputGruen, inputBlau);
 
                 }//for (int height = 0; height < Height; height++)
@@ -71,8 +71,8 @@ namespace VVVV.Nodes
                 {           
                      DitheringArray[height, width] = Math.Round(Grey[height, width]); //Hier wird gerundet 
                      FColorOut[(height * Width) + width] = new RGBAColor(DitheringArray[height, width], DitheringArray[height, width], DitheringArray[height, width], 1);
-                     double restrot = Grey[height, width] - Math.Round(Grey[height, width]);
-                     Grey[height, (width + 1) % Width] += 0 * restrot; // hier wird der Restfehler verteilt an den rechten Nachbarn
+                     double restfehler = Grey[height, width] - Math.Round(Grey[height, width]);
+                     Grey[height, (width + 1) % Width] += 0 * restfehler; // hier wird der Restfehler verteilt an den rechten Nachbarn
                 }
             }
           
