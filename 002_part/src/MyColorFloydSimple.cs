@@ -62,7 +62,7 @@ namespace VVVV.Nodes
 						for (y = 0; y < maxheight; y++)
 							
 							{
-							VVVV.Utils.VColor.RGBAColor PixelFarbe = FColorIn[y * maxwidth + x];
+							RGBAColor PixelFarbe = FColorIn[y * maxwidth + x];
 							rot = PixelFarbe.R;
 							gruen = PixelFarbe.G;
 							blau = PixelFarbe.B;

@@ -100,7 +100,7 @@ namespace VVVV.Nodes
                 { gruen * 0.587 },
                 { blau * 0.114 }
             };
-            Output = System.Math.Round(Gewichtsmatrix[0, 0] + Gewichtsmatrix[1, 0] + Gewichtsmatrix[2, 0]);
+            Output = Math.Round(Gewichtsmatrix[0, 0] + Gewichtsmatrix[1, 0] + Gewichtsmatrix[2, 0]);
             return Output;
         }
 	}
