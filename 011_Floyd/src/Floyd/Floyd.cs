@@ -113,10 +113,7 @@ namespace VVVV.Nodes
         //Graubilderstellung
         public int GrauBerechnen (int rot, int gruen, int blau)
         {
-            int mittelwert = 0;
-
-            mittelwert = (rot + gruen + blau) / 3;
-            return mittelwert;
+            return (rot + gruen + blau) / 3;
 
         }//graubindconvert
         #endregion Grauberechnung

@@ -91,7 +91,6 @@ namespace VVVV.Nodes
 		}
 		public double GrauBerechnen(double rot, double gruen, double blau)
         {
-            double Output;
             //obsacht wenn, hier kein Faltungsoperator verwendet wird, dann muss die Mattix auch setransponiert sein
             // die unteren drei Werte ergeben in Summe eins und sind die bgewichtungsprozente nach Wikpedia Grauwert 
             double[,] Gewichtsmatrix =
@@ -100,8 +99,7 @@ namespace VVVV.Nodes
                 { gruen * 0.587 },
                 { blau * 0.114 }
             };
-            Output = Math.Round(Gewichtsmatrix[0, 0] + Gewichtsmatrix[1, 0] + Gewichtsmatrix[2, 0]);
-            return Output;
+            return Math.Round(Gewichtsmatrix[0, 0] + Gewichtsmatrix[1, 0] + Gewichtsmatrix[2, 0]);
         }
 	}
 }

@@ -99,11 +99,7 @@ namespace VVVV.Nodes
         
         public int GrauBerechnen(int rot, int gruen, int blau)
         {
-            int Graustufe = 0;
-
-            Graustufe = (rot + gruen + blau) / 3;
-
-            return Graustufe;
+            return (rot + gruen + blau) / 3;
         }
 
         public void DitheringBerechnen(int Zeile, int Spalte)
